@@ -1,0 +1,8 @@
+-- Test data, loaded after db/FFMS.sql: the accounts that the first commit's tests expect in
+-- family 1 (demouser unlocked, test2 locked), a disabled family 2 and the pages for the access
+-- checks.
+insert into UserInfo (Fam_FamilyId, Per_PermissionId, RealName, Acount, PassWord) values
+    (1, 1, 'Demo User', 'demouser', '123456'),
+    (1, 2, 'Test Two', 'test2', '123456');
+insert into FamilyInfo (FamilyStatusFlag) values (1);
+insert into PageUrl (id, PageUrl) values (1, 'Books.aspx'), (2, 'Report.aspx'), (20, 'Broken.aspx');
