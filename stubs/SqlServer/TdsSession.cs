@@ -459,8 +459,9 @@ sealed class Column
             case double v: writer.Bytes(BitConverter.GetBytes(v)); break;
             case decimal v:
                 {
+                    // NUMERIC: a sign byte, then the value times 10^scale as a 16-byte integer.
                     decimal magnitude = Math.Abs(v);
-                    for (int i = v.Scale; i < Scale; i++)
+                    for (int i = 0; i < Scale; i++)
                     {
                         magnitude *= 10;
                     }
