@@ -12,11 +12,17 @@ namespace FFMS.Test
     public class ReportManagerTest
     {
         private const int Family = TestRows.ReportFamily;
+        private int userId;
+
+        [OneTimeSetUp]
+        public void AddMember()
+        {
+            userId = TestRows.AddMember(Family, 1, TestRows.NewName());
+        }
 
         [Test]
         public void Reports()
         {
-            int userId = TestRows.AddMember(Family, 1, TestRows.NewName());
             string name = TestRows.NewName();
             int expId = TestRows.AddCategory(Family, name, 0);
             TestRows.AddEntry(Family, userId, expId, new DateTime(2032, 4, 5), 8.25, TestRows.NewName());
@@ -34,7 +40,6 @@ namespace FFMS.Test
         [Test]
         public void YearReportSumsEachMonth()
         {
-            int userId = TestRows.AddMember(Family, 1, TestRows.NewName());
             string name = TestRows.NewName();
             int expId = TestRows.AddCategory(Family, name, 0);
             TestRows.AddEntry(Family, userId, expId, new DateTime(2033, 1, 3), 10.5, TestRows.NewName());

@@ -11,6 +11,7 @@ data=()
 while [ "$#" -gt 0 ] && [ "$1" != "--" ]; do data+=("$1"); shift; done
 [ "$#" -gt 0 ] && shift
 
+pg_lsclusters -h | grep -q '^15 *main ' || pg_createcluster 15 main
 pg_ctlcluster 15 main start 2>/dev/null || true
 until runuser -u postgres -- psql -qAtc 'select 1' >/dev/null 2>&1; do sleep 1; done
 runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 <<'SQL'
