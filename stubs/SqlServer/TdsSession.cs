@@ -274,12 +274,10 @@ sealed class TdsSession(TcpClient client, string postgresHost, int postgresPort)
     void ManageTransaction(byte[] body, TokenWriter reply)
     {
         ushort request = BitConverter.ToUInt16(body, HeadersLength(body));
-        byte[] descriptor = BitConverter.GetBytes(transactionId);
         if (request == 5)
         {
             transaction = postgres!.BeginTransaction();
-            descriptor = BitConverter.GetBytes(++transactionId);
-            reply.EnvChange(8, descriptor, []);
+            reply.EnvChange(8, BitConverter.GetBytes(++transactionId), []);
         }
         else if (request is 7 or 8)
         {
@@ -293,7 +291,7 @@ sealed class TdsSession(TcpClient client, string postgresHost, int postgresPort)
             }
             transaction?.Dispose();
             transaction = null;
-            reply.EnvChange((byte)(request == 7 ? 9 : 10), [], descriptor);
+            reply.EnvChange((byte)(request == 7 ? 9 : 10), [], BitConverter.GetBytes(transactionId));
         }
         else
         {
