@@ -38,17 +38,18 @@ namespace FFMS.Test
         public void PagedListMarksRootsAndIndentsChildren()
         {
             ExpenditureManager manager = new ExpenditureManager();
-            string rootName = TestRows.NewName(), childName = TestRows.NewName();
+            // Names are text; the list shows them as HTML, so their markup characters come encoded.
+            string rootName = TestRows.NewName() + " & co", childName = TestRows.NewName();
             int root = TestRows.AddCategory(Family, rootName, 0);
-            int child = TestRows.AddCategory(Family, childName, root);
+            int child = TestRows.AddCategory(Family, childName + " <small>", root);
             string indent = string.Concat(Enumerable.Repeat("&nbsp;", 8));
 
             DataTable dt = manager.GetAllExpenditureInfo(Family, 1, manager.GetAllExpenditureCount(Family)).Tables["ExpenditureInfo"];
             DataRow rootRow = dt.Select("ExpenditureId = " + root)[0], childRow = dt.Select("ExpenditureId = " + child)[0];
             Assert.AreEqual("e" + root, rootRow["expId"]);
-            Assert.AreEqual(rootName, rootRow["ExpenditureName"]);
+            Assert.AreEqual(rootName.Replace("&", "&amp;"), rootRow["ExpenditureName"]);
             Assert.AreEqual(indent + "e" + root + "-" + child, childRow["expId"]);
-            Assert.AreEqual(indent + childName, childRow["ExpenditureName"]);
+            Assert.AreEqual(indent + childName + " &lt;small&gt;", childRow["ExpenditureName"]);
         }
 
         [Test]

@@ -3,6 +3,7 @@ namespace FFMS.BLL.ExpenditureManager
     using System;
     using FFMS.DALFactory;
     using System.Web;
+    using System.Net;
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
@@ -63,9 +64,9 @@ namespace FFMS.BLL.ExpenditureManager
                         // A subcategory gets eight non-breaking spaces and "e", parent id, "-",
                         // own id; parent 3 and child 7 give the indent plus "e3-7".
                         dt.Rows[i]["expId"] = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;e" + dt.Rows[i]["ExpenditureParentId"].ToString() + "-" + dt.Rows[i]["ExpenditureId"].ToString();
-                        // The same eight-space indent is prepended to the name, so the rendered
-                        // text is HTML and must not be encoded again.
-                        dt.Rows[i]["ExpenditureName"] = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" + dt.Rows[i]["ExpenditureName"].ToString();
+                        // The same eight-space indent is prepended to the encoded name, so the
+                        // rendered text is HTML and must not be encoded again.
+                        dt.Rows[i]["ExpenditureName"] = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;" + WebUtility.HtmlEncode(dt.Rows[i]["ExpenditureName"].ToString());
 
                     }
                     else//父类
@@ -73,7 +74,7 @@ namespace FFMS.BLL.ExpenditureManager
                         // A top-level category gets "e" plus its own id, so category 3 becomes
                         // "e3" with no indent.
                         dt.Rows[i]["expId"] = "e" + dt.Rows[i]["ExpenditureId"].ToString();
-                        dt.Rows[i]["ExpenditureName"] = dt.Rows[i]["ExpenditureName"].ToString();
+                        dt.Rows[i]["ExpenditureName"] = WebUtility.HtmlEncode(dt.Rows[i]["ExpenditureName"].ToString());
                     }
                 }
                 // The result of GetChanges is discarded, so this call leaves the returned DataSet

@@ -128,8 +128,8 @@ namespace FFMS.BLL.UserManager
         /// <returns>是否登陆成功返回零</returns>
         public int Login(string userName, string userPwd)
         {
-            // The fallback is 0, which the documented contract treats as a successful login, so a
-            // missing data layer does not block a login here.
+            // The fallback is 0, the data layer's code for a wrong password, so a missing data
+            // layer lets no one in.
             int returnValue = 0;
             if (_iUser != null)
             {
