@@ -20,6 +20,11 @@ namespace FFMS.Test
 
             Assert.AreEqual(1, userManager.Login(acount, "secret"));
             CollectionAssert.AreEqual(new[] { Family.ToString(), "0111111111", userId.ToString() }, userManager.GetFamilyIdAndPermissionCode(acount));
+            // Each lookup gives its connection back, so more lookups than the pool holds (100) still answer.
+            for (int i = 0; i < 101; i++)
+            {
+                Assert.AreEqual(3, userManager.GetFamilyIdAndPermissionCode(acount).Count);
+            }
         }
 
         [Test]

@@ -346,7 +346,7 @@ namespace FFMS.DAL.Expenditure
 
             // fam_FamilyId and the parent can both be reassigned here. Setting the parent id to
             // the row's own id makes it a root.
-            string sqlstr = "update ExpenditureInfo set fam_FamilyId=@fam_FamilyId,expenditureName=@expenditureName,expenditureType=@expenditureType,expenditureParentId=@expenditureParentId where ExpenditureId=@expenditureId";
+            string sqlstr = "update ExpenditureInfo set fam_FamilyId=@fam_FamilyId,expenditureName=@expenditureName,expenditureType=@expenditureType,expenditureParentId=@expenditureParentId,expenditureStatusFlag=@expenditureStatusFlag where ExpenditureId=@expenditureId";
 
             dh.ExecuteNonQuery(sqlstr, param);
 

@@ -130,6 +130,7 @@ namespace FFMS.DAL.User
                 reIlist.Add(sdr["PermissionCode"].ToString());
                 reIlist.Add(sdr["UserId"].ToString());
             }
+            sdr.Close();
             return reIlist;
         }
         /// <summary>
