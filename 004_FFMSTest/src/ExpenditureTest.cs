@@ -34,9 +34,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    // The loop stops at Count - 1, so the last column of each row is never printed
-                    // even though its header is.
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
@@ -68,7 +66,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
@@ -91,7 +89,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
@@ -119,7 +117,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }

@@ -27,9 +27,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    // As in the other listing tests, the last column is left out of each printed
-                    // row.
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
@@ -62,7 +60,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
@@ -86,7 +84,7 @@ namespace FFMS.Test
                 foreach (DataRow dr in dt.Rows)
                 {
                     Console.Write("\n");
-                    for (int i = 0; i < dt.Columns.Count - 1; i++)
+                    for (int i = 0; i < dt.Columns.Count; i++)
                     {
                         Console.Write(dr[i].ToString() + "    ");
                     }
