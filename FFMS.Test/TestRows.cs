@@ -9,7 +9,7 @@ namespace FFMS.Test
 {
     /// <summary>
     /// Creates the rows a test needs through the managers, as a page would, each under a name that
-    /// no other row has. The families are the test data's (004_FFMSTest/data/FFMS.Test.sql).
+    /// no other row has. The families are the test data's (FFMS.Test/data/FFMS.Test.sql).
     /// </summary>
     internal static class TestRows
     {
