@@ -16,7 +16,7 @@ namespace FFMS.BLL.LogManager
         /// <summary>
         /// 接口实现
         /// </summary>
-        private FFMS.IDAL.Log.ILog _ilg = FFMS.DALFactory.DataAccess.CreateLog();
+        private FFMS.IDAL.Log.ILog _iLog = FFMS.DALFactory.DataAccess.CreateLog();
 
        
        
@@ -28,9 +28,9 @@ namespace FFMS.BLL.LogManager
         {
             // Each method checks the data layer for null on its own, so logging becomes a silent
             // no-op instead of an exception.
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.Start();
+                _iLog.Start();
             }
         }
         /// <summary>
@@ -39,9 +39,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="currentType">源文件的完全合格的名称</param>
         public void SetCurrentType(Type currentType)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.SetCurrentType(currentType);
+                _iLog.SetCurrentType(currentType);
             }
         }
         /// <summary>
@@ -50,9 +50,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="message">日志信息</param>
         public void InsertInfo(object message)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertInfo(message);
+                _iLog.InsertInfo(message);
             }
         }
         /// <summary>
@@ -62,9 +62,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="exception">异常代码</param>
         public void InsertInfo(object message, Exception exception)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertInfo(message,exception);
+                _iLog.InsertInfo(message,exception);
             }
         }
         /// <summary>
@@ -73,9 +73,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="message">日志信息</param>
         public void InsertError(object message)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertError(message);
+                _iLog.InsertError(message);
             }
         }
         /// <summary>
@@ -85,9 +85,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="exception">异常代码</param>
         public void InsertError(object message, Exception exception)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertError(message,exception);
+                _iLog.InsertError(message,exception);
             }
         }
         /// <summary>
@@ -96,9 +96,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="message">日志信息</param>
         public void InsertDebug(object message)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertDebug(message);
+                _iLog.InsertDebug(message);
             }
         }
         /// <summary>
@@ -108,9 +108,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="exception">异常代码</param>
         public void InsertDebug(object message, Exception exception)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertDebug(message,exception);
+                _iLog.InsertDebug(message,exception);
             }
         }
         /// <summary>
@@ -119,9 +119,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="message">日志信息</param>
         public void InsertFatal(object message)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertFatal(message);
+                _iLog.InsertFatal(message);
             }
         }
         /// <summary>
@@ -131,9 +131,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="exception">异常代码</param>
         public void InsertFatal(object message, Exception exception)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertFatal(message,exception);
+                _iLog.InsertFatal(message,exception);
             }
         }
         /// <summary>
@@ -142,9 +142,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="message">日志信息</param>
         public void InsertWarn(object message)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertWarn(message);
+                _iLog.InsertWarn(message);
             }
         }
         /// <summary>
@@ -154,9 +154,9 @@ namespace FFMS.BLL.LogManager
         /// <param name="exception">异常代码</param>
         public void InsertWarn(object message, Exception exception)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertWarn(message,exception);
+                _iLog.InsertWarn(message,exception);
             }
         }
         #endregion
@@ -169,9 +169,9 @@ namespace FFMS.BLL.LogManager
         /// </summary>
         public void InsertLogInfor(string UserIP, int Use_UserId, string operatorAct)
         {
-            if (_ilg != null)
+            if (_iLog != null)
             {
-                _ilg.InsertLogInfor(UserIP, Use_UserId, operatorAct);
+                _iLog.InsertLogInfor(UserIP, Use_UserId, operatorAct);
             }
         }
 

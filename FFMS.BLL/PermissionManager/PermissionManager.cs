@@ -16,7 +16,7 @@ namespace FFMS.BLL.PermissionManager
         /// <summary>
         /// 连接权限接口实现
         /// </summary>
-        private FFMS.IDAL.Permission.IPermission _ip = FFMS.DALFactory.DataAccess.CreatePermission();
+        private FFMS.IDAL.Permission.IPermission _iPermission = FFMS.DALFactory.DataAccess.CreatePermission();
 
         #region IPermissionManager 成员
         /// <summary>
@@ -27,9 +27,9 @@ namespace FFMS.BLL.PermissionManager
         /// <returns>一个整数</returns>
         public int isAccess(string url, char[] code)
         {
-            if (_ip != null)
+            if (_iPermission != null)
             {
-                return _ip.isAccess(url, code);
+                return _iPermission.isAccess(url, code);
             }
             else
             {

@@ -18,7 +18,7 @@ namespace FFMS.BLL.ReportManager
         /// <summary>
         /// 报表接口实现
         /// </summary>
-        private FFMS.IDAL.Report.IReport _ir = FFMS.DALFactory.DataAccess.CreateReport();
+        private FFMS.IDAL.Report.IReport _iReport = FFMS.DALFactory.DataAccess.CreateReport();
 
         #region IReportManager 成员
         /// <summary>
@@ -33,9 +33,9 @@ namespace FFMS.BLL.ReportManager
             DataSet returnValue = null;
             // Without a data layer the report is null rather than an empty DataSet, so callers
             // binding it must test for null.
-            if (_ir != null)
+            if (_iReport != null)
             {
-                returnValue = _ir.GetAllBooksInfo(famillyId, dateTimeFrom, dateTimeTo);
+                returnValue = _iReport.GetAllBooksInfo(famillyId, dateTimeFrom, dateTimeTo);
             }
             return returnValue;
         }
@@ -49,9 +49,9 @@ namespace FFMS.BLL.ReportManager
         public DataSet GetAllBooksInfo(int famillyId, string expenditureYear)
         {
             DataSet returnValue = null;
-            if (_ir != null)
+            if (_iReport != null)
             {
-                returnValue = _ir.GetAllBooksInfo(famillyId, expenditureYear);
+                returnValue = _iReport.GetAllBooksInfo(famillyId, expenditureYear);
             }
             return returnValue;
         }

@@ -278,7 +278,7 @@ namespace FFMS.DAL.Expenditure
 
             dh.EnableTransaction = true;
 
-            string param_userId = "@userId";
+            string param_expenditureId = "@expenditureId";
 
 
             // Deletion only sets the flag to 1, so the rows stay in the table and drop out of
@@ -292,11 +292,11 @@ namespace FFMS.DAL.Expenditure
             if (expenditureIdList.Count == 0)
                 expenditureIdList.Add(-1);
 
-            // This builds @userId1,@userId2,...; numbering starts at 1 and must match the loop
-            // that fills the values below.
+            // This builds @expenditureId1,@expenditureId2,...; numbering starts at 1 and must match
+            // the loop that fills the values below.
             for (int i = 1; i <= expenditureIdList.Count; i++)
             {
-                condition += param_userId + i.ToString() + ",";
+                condition += param_expenditureId + i.ToString() + ",";
             }
             // This drops the trailing comma left by the loop. The list is never empty here, so the
             // length is at least one character plus the comma.
@@ -308,9 +308,9 @@ namespace FFMS.DAL.Expenditure
 
             for (int i = 1; i <= expenditureIdList.Count; i++)
             {
-                // Each list item is bound by its ToString() value. Item i-1 maps to @userId{i}, so
-                // position decides the pairing.
-                dicParam.Add(param_userId + i.ToString(), expenditureIdList[i - 1].ToString());
+                // Each list item is bound by its ToString() value. Item i-1 maps to
+                // @expenditureId{i}, so position decides the pairing.
+                dicParam.Add(param_expenditureId + i.ToString(), expenditureIdList[i - 1].ToString());
             }
             // This returns the number of rows the update touched, which can be lower than the list
             // count for ids that are absent.
