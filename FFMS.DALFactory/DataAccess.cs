@@ -32,7 +32,7 @@ namespace FFMS.DALFactory
             Assembly objAssembly = Assembly.Load(path);
             // The true argument makes the name lookup ignore case; the other Create methods match
             // case exactly.
-            object objType = (FFMS.IDAL.User.IUser)objAssembly.CreateInstance(ClassNamespace, true);
+            object objType = objAssembly.CreateInstance(ClassNamespace, true);
             return (FFMS.IDAL.User.IUser)objType;
         }
         #endregion

@@ -29,7 +29,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -61,7 +61,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -84,7 +84,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -112,7 +112,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {

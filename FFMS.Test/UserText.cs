@@ -22,7 +22,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -55,7 +55,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -79,7 +79,7 @@ namespace FFMS.Test
                 Console.WriteLine("数据表: " + dt.TableName);
                 foreach (DataColumn dc in dt.Columns)
                 {
-                    Console.Write(dc.ColumnName.ToString() + "    ");
+                    Console.Write(dc.ColumnName + "    ");
                 }
                 foreach (DataRow dr in dt.Rows)
                 {

@@ -84,7 +84,7 @@ namespace FFMS.DAL.User
             int reCode = 0;
             DalHelp dalHelp = new DalHelp();
             Dictionary<string, string> sqlParam = new Dictionary<string, string>();
-            sqlParam.Add("@userName", userName.ToLower().ToString());
+            sqlParam.Add("@userName", userName.ToLower());
 
             if (!isExist(userName))//如果用户名不存在
             {
@@ -122,7 +122,7 @@ namespace FFMS.DAL.User
             IList reIlist = new ArrayList();
             DalHelp dalHelp = new DalHelp();
             Dictionary<string, string> sqlParam = new Dictionary<string, string>();
-            sqlParam.Add("@userName", userName.ToLower().ToString());
+            sqlParam.Add("@userName", userName.ToLower());
             SqlDataReader sdr = dalHelp.ExecuteReader("select u.Fam_FamilyId,p.PermissionCode,u.UserId from UserInfo as u,PermissionInfo as p where u.Acount=@userName and u.Per_PermissionId=p.PermissionId", sqlParam);
             while (sdr.Read())
             {
@@ -161,7 +161,7 @@ namespace FFMS.DAL.User
             bool flag = false;
             DalHelp dalHelp = new DalHelp();
             Dictionary<string, string> sqlParam = new Dictionary<string, string>();
-            sqlParam.Add("@userName", userName.ToLower().ToString());
+            sqlParam.Add("@userName", userName.ToLower());
             int result = Convert.ToInt32(dalHelp.ExecuteScalar("select count(*) from UserInfo where Acount=@userName", sqlParam));
             if (result > 0)
             {
@@ -179,7 +179,7 @@ namespace FFMS.DAL.User
             bool flag = false;
             DalHelp dalHelp = new DalHelp();
             Dictionary<string, string> sqlParam = new Dictionary<string, string>();
-            sqlParam.Add("@userName", userName.ToLower().ToString());
+            sqlParam.Add("@userName", userName.ToLower());
             string permissionCode = Convert.ToString(dalHelp.ExecuteScalar("select p.PermissionCode from UserInfo as u,PermissionInfo as p where u.Acount=@userName and u.Per_PermissionId=p.PermissionId", sqlParam));
             char[] code = permissionCode.ToCharArray();
             if (code[0].Equals('1'))//如果该用户被锁定
@@ -207,7 +207,7 @@ namespace FFMS.DAL.User
             sqlParam.Add("@realName", realName);
             sqlParam.Add("@famillyId", famillyId.ToString());
             sqlParam.Add("@permissionId", permissionId.ToString());
-            sqlParam.Add("@acount", acount.ToLower().ToString());
+            sqlParam.Add("@acount", acount.ToLower());
             sqlParam.Add("@passWord", passWord);
 
             if (isExist(acount))
